@@ -1,0 +1,78 @@
+using System;
+using System.Net;
+using System.Net.Mail;
+using System.Net.Mime;
+using System.Text;
+
+namespace Common.Net
+{
+    public class Email
+    {
+        private static readonly string SmtpAddress = "smtp.gmail.com";
+        private static readonly string EmailToSendExceptionTo = "reports@mailer.example";
+        private static readonly string MailAddress = "reports@mailer.example";
+        private static readonly string MailAddressPassword = "<SMTP_PASSWORD>";
+        public static void SendExceptionMail(string userEmail, Exception ex)
+        {
+            // Any failure while building or sending the report is swallowed, so reporting an error
+            // can never throw back into the caller.
+            try
+            {
+                StringBuilder myString = new StringBuilder();
+                myString.Append("Отчёт об ошибке\n");
+                myString.Append("ОС ");
+                myString.Append(Consts.GetOSVersion() + "\n");
+                myString.Append("Исключение  ");
+                myString.Append(ex.ToString() + "\n");
+                myString.Append("Сообщение  ");
+                myString.Append(ex.Message);
+                myString.Append("\nСтек  ");
+                myString.Append(ex.StackTrace);
+                myString.Append("\nDate ");
+                myString.Append((object)DateTime.Now);
+                // The user's address goes in the subject so each report can be traced to a user;
+                // the body carries OS, exception text, stack and local time.
+                SendMail(EmailToSendExceptionTo, "Фотогалерея " + userEmail, myString.ToString(), null);
+            }
+            catch(Exception es)
+            {
+
+            }
+        }
+        /// <summary>
+        /// o is the recipient, s the subject, v the body and w an optional attachment path; its
+        /// only caller here passes null, so no file is attached.
+        /// </summary>
+        private static void SendMail(string o, string s, string v, string w)
+        {
+            MailMessage emailMessege = new MailMessage();
+            // The sender must be the same account whose credentials are set below.
+            emailMessege.From = new MailAddress(MailAddress.Trim());
+            emailMessege.To.Add(o.Trim());
+            emailMessege.Subject = s;
+            emailMessege.BodyEncoding = Encoding.UTF8;
+            emailMessege.SubjectEncoding = Encoding.UTF8;
+            emailMessege.Body = v;
+            emailMessege.IsBodyHtml = true;
+            // A null path means a plain message with no attachment.
+            if (w != null)
+            {
+                Attachment data = new Attachment(w);
+                data.NameEncoding = Encoding.UTF8;
+                data.Name = System.IO.Path.GetFileName(w);
+                data.TransferEncoding = TransferEncoding.Base64;
+                ContentDisposition disposition = data.ContentDisposition;
+                disposition.Inline = true;
+                disposition.DispositionType = "inline";
+                emailMessege.Attachments.Add(data);
+            }
+
+
+            // Send is synchronous and blocks until the SMTP server accepts or rejects the message.
+            SmtpClient smtpClient = new SmtpClient();
+            smtpClient.Host = SmtpAddress;
+            smtpClient.Credentials = new NetworkCredential(MailAddress, MailAddressPassword);
+            smtpClient.Send(emailMessege);
+        }
+    }
+}

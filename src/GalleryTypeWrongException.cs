@@ -1,0 +1,8 @@
+using System; namespace Common.Exceptions { public class GalleryTypeWrongException : Exception {
+/// <summary>
+/// Both properties are settable after construction; nothing here requires them to be filled.
+/// </summary>
+public GalleryTypeWrongType WrongType { get; set; }
+public string GalleryDataFileName { get; set; }
+}
+}

@@ -1,0 +1,2 @@
+using System; namespace Common.Exceptions { public class Md5VerifyFailedException : Exception { }
+}
