@@ -4,5 +4,9 @@ using System; namespace Common.Exceptions { public class GalleryTypeWrongExcepti
 /// </summary>
 public GalleryTypeWrongType WrongType { get; set; }
 public string GalleryDataFileName { get; set; }
+public GalleryTypeWrongException(GalleryTypeWrongType wrongType, string galleryDataFileName, string message) : base(message) {
+WrongType = wrongType;
+GalleryDataFileName = galleryDataFileName;
+}
 }
 }

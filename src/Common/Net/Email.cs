@@ -69,8 +69,10 @@ namespace Common.Net
 
 
             // Send is synchronous and blocks until the SMTP server accepts or rejects the message.
+            // A host set in the calling program's system.net/mailSettings/smtp config stands.
             SmtpClient smtpClient = new SmtpClient();
-            smtpClient.Host = SmtpAddress;
+            if (string.IsNullOrEmpty(smtpClient.Host))
+                smtpClient.Host = SmtpAddress;
             smtpClient.Credentials = new NetworkCredential(MailAddress, MailAddressPassword);
             smtpClient.Send(emailMessege);
         }
