@@ -47,15 +47,17 @@ namespace Common.Gallery
             try
             {
                 // The whole file is read into memory. The cast to int limits it to files under 2
-                // GB. The stream is closed only on success.
-                FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
-                //以打开的文件生成对应的二进制文件 
-                int fileLen = (int)fs.Length;
-                //读取当前文件数据并将当前文件指针向后移fileLen，从而到达了文件尾部
-                BinaryReader br = new BinaryReader(fs);
-                imageContent = Convert.ToBase64String(br.ReadBytes(fileLen));
-                br.Close();
-                fs.Close();
+                // GB. The stream is closed on success and on failure.
+                using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                {
+                    //以打开的文件生成对应的二进制文件 
+                    int fileLen = (int)fs.Length;
+                    //读取当前文件数据并将当前文件指针向后移fileLen，从而到达了文件尾部
+                    BinaryReader br = new BinaryReader(fs);
+                    imageContent = Convert.ToBase64String(br.ReadBytes(fileLen));
+                    br.Close();
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -304,16 +306,17 @@ namespace Common.Gallery
                             {
                                 if (nodeInPathGeo is XmlNode && ((XmlNode)nodeInPathGeo).Name.ToUpper().Equals(Consts.SvgXamlShapeElementGeometryDrawingPathGeometryFigures))
                                 {//...txg:PathGeometry
-                                    // A PathGeometry with no transform attribute throws here. The
-                                    // catch below then returns null for the whole GeometryDrawing,
-                                    // so the drawing is dropped.
-                                    string strTransform = ((XmlNode)nodeInPathGeo).Attributes[Consts.SvgXamlShapeElementGroupAttributeTransform].InnerText.Trim();
+                                    // A PathGeometry with no transform attribute keeps its figures untransformed.
+                                    string strTransform = ((XmlNode)nodeInPathGeo).Attributes[Consts.SvgXamlShapeElementGroupAttributeTransform]?.InnerText.Trim();
                                     Geometry tempGeometry = Geometry.Parse(
                                             ((XmlNode)nodeInPathGeo).Attributes[Consts.SvgXamlShapeElementGeometryDrawingPathGeometryFiguresAttributes].InnerText.Trim());
 
                                     PathGeometry tmpG = new PathGeometry();
                                     tmpG.AddGeometry(tempGeometry);
-                                    tmpG.Transform = Transform.Parse(strTransform);
+                                    if (strTransform != null)
+                                    {
+                                        tmpG.Transform = Transform.Parse(strTransform);
+                                    }
                                     // If several matching PathGeometry children exist, only the
                                     // last one is kept.
                                     geometryRet = tmpG;

@@ -53,7 +53,7 @@ namespace Common.Net
             emailMessege.BodyEncoding = Encoding.UTF8;
             emailMessege.SubjectEncoding = Encoding.UTF8;
             emailMessege.Body = v;
-            emailMessege.IsBodyHtml = true;
+            emailMessege.IsBodyHtml = false;
             // A null path means a plain message with no attachment.
             if (w != null)
             {
@@ -74,7 +74,12 @@ namespace Common.Net
             if (string.IsNullOrEmpty(smtpClient.Host))
                 smtpClient.Host = SmtpAddress;
             smtpClient.Credentials = new NetworkCredential(MailAddress, MailAddressPassword);
-            smtpClient.Send(emailMessege);
+            // The client and the message, with any attachment stream, are released after the send.
+            using (smtpClient)
+            using (emailMessege)
+            {
+                smtpClient.Send(emailMessege);
+            }
         }
     }
 }

@@ -60,16 +60,18 @@ namespace Common.Utilities
     /// </summary>
     public static string MD5OfFile(string filename)
     {
+      byte[] inBuffer;
       //open the file, and create a binary reader
-      FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
-
-      //read in the contents of the file into a byte array
-      byte[] inBuffer = new byte[(int)fs.Length];
-      // A single Read call may return fewer bytes than asked for; any unread tail of the buffer
-      // stays zero and is hashed as such.
-      new BinaryReader(fs).Read(inBuffer, 0, (int)fs.Length);
-      // The stream is only closed if reading succeeds.
-      fs.Close();
+      using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
+      {
+        //read in the contents of the file into a byte array
+        inBuffer = new byte[(int)fs.Length];
+        // A single Read call may return fewer bytes than asked for; any unread tail of the buffer
+        // stays zero and is hashed as such.
+        new BinaryReader(fs).Read(inBuffer, 0, (int)fs.Length);
+        // The stream is closed whether reading succeeds or fails.
+        fs.Close();
+      }
 
         string retHash, tmpHash;
         int i;
