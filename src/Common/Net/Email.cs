@@ -40,26 +40,26 @@ namespace Common.Net
             }
         }
         /// <summary>
-        /// o is the recipient, s the subject, v the body and w an optional attachment path; its
-        /// only caller here passes null, so no file is attached.
+        /// The attachment path is optional; its only caller here passes null, so no file is
+        /// attached.
         /// </summary>
-        private static void SendMail(string o, string s, string v, string w)
+        private static void SendMail(string to, string subject, string body, string attachmentFilename)
         {
             MailMessage emailMessege = new MailMessage();
             // The sender must be the same account whose credentials are set below.
             emailMessege.From = new MailAddress(MailAddress.Trim());
-            emailMessege.To.Add(o.Trim());
-            emailMessege.Subject = s;
+            emailMessege.To.Add(to.Trim());
+            emailMessege.Subject = subject;
             emailMessege.BodyEncoding = Encoding.UTF8;
             emailMessege.SubjectEncoding = Encoding.UTF8;
-            emailMessege.Body = v;
+            emailMessege.Body = body;
             emailMessege.IsBodyHtml = false;
             // A null path means a plain message with no attachment.
-            if (w != null)
+            if (attachmentFilename != null)
             {
-                Attachment data = new Attachment(w);
+                Attachment data = new Attachment(attachmentFilename);
                 data.NameEncoding = Encoding.UTF8;
-                data.Name = System.IO.Path.GetFileName(w);
+                data.Name = System.IO.Path.GetFileName(attachmentFilename);
                 data.TransferEncoding = TransferEncoding.Base64;
                 ContentDisposition disposition = data.ContentDisposition;
                 disposition.Inline = true;
