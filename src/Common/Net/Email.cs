@@ -29,7 +29,7 @@ namespace Common.Net
                 myString.Append("\nСтек  ");
                 myString.Append(ex.StackTrace);
                 myString.Append("\nDate ");
-                myString.Append((object)DateTime.Now);
+                myString.Append(DateTime.Now);
                 // The user's address goes in the subject so each report can be traced to a user;
                 // the body carries OS, exception text, stack and local time.
                 SendMail(EmailToSendExceptionTo, "Фотогалерея " + userEmail, myString.ToString(), null);
