@@ -36,18 +36,18 @@ namespace Common.Utilities
                 if (isUserGallery)
                     file = "<UserFile>";
 
-                string parseUsed;
+                string stringToEncrypt;
 
                 if (isGallery)
                 {
-                    parseUsed = xmlString + file;
+                    stringToEncrypt = xmlString + file;
                 }
                 else
                 {
-                    parseUsed = xmlString;
+                    stringToEncrypt = xmlString;
                 }
 
-                encryptedString = crypter.Encrypt(parseUsed.Trim());
+                encryptedString = crypter.Encrypt(stringToEncrypt.Trim());
             }
             catch (Exception)
             {
