@@ -56,7 +56,6 @@ namespace Common.Gallery
                     BinaryReader br = new BinaryReader(fs);
                     imageContent = Convert.ToBase64String(br.ReadBytes(fileLen));
                     br.Close();
-                    fs.Close();
                 }
             }
             catch (Exception ex)

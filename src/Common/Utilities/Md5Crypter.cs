@@ -61,7 +61,7 @@ namespace Common.Utilities
     public static string MD5OfFile(string filename)
     {
       byte[] inBuffer;
-      //open the file, and create a binary reader
+      //open the file, and create a binary reader; the stream is closed whether reading succeeds or fails
       using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
       {
         //read in the contents of the file into a byte array
@@ -69,8 +69,6 @@ namespace Common.Utilities
         // A single Read call may return fewer bytes than asked for; any unread tail of the buffer
         // stays zero and is hashed as such.
         new BinaryReader(fs).Read(inBuffer, 0, (int)fs.Length);
-        // The stream is closed whether reading succeeds or fails.
-        fs.Close();
       }
 
         string retHash, tmpHash;
